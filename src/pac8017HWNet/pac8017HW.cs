@@ -152,7 +152,7 @@ namespace pac8017HWNet
             // Widens each byte from the native buffer to UTF-16 and decodes exactly b.Length
             // chars, so a 32-byte buffer always yields a 32-char string including any trailing NUL
             // padding.
-            return Encoding.Unicode.GetString(Encoding.Convert(Encoding.ASCII, Encoding.Unicode, b), 0, b.Length);
+            return Encoding.Unicode.GetString(Encoding.Convert(Encoding.ASCII, Encoding.Unicode, b), 0, b.Length * 2);
         }
         static public string Arr2Str(byte[] buffer)
         {
