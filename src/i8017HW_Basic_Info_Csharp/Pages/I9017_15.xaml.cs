@@ -111,7 +111,7 @@ namespace i8017HW_Basic_Info_Csharp.Pages
             }
             else
             {
-                HEX_Format_chk.IsChecked = false;
+                HEX_Format_chk.IsChecked = true;
             }
         }
 
@@ -124,7 +124,7 @@ namespace i8017HW_Basic_Info_Csharp.Pages
             }
             else
             {
-                Float_Format_chk.IsChecked = false;
+                Float_Format_chk.IsChecked = true;
             }
         }
 
