@@ -58,6 +58,21 @@ static short to_hex(double value, int gain)
     return (short)lround(value / full_scale[gain] * 32767);
 }
 
+/* The mean of count readings of a channel, as values or (hex) as 16-bit codes; a count of 0 is refused. */
+static short average(int slot, int ch, int gain, unsigned short count, int hex, double *mean)
+{
+    double value = 0, sum = 0;
+    short result = count == 0 ? BAD_ARGUMENT : 0;
+    unsigned short i;
+    for (i = 0; i < count && result == 0; i++) {
+        result = read_input(slot, ch, gain, &value);
+        sum += hex ? to_hex(value, gain) : value;
+    }
+    if (result == 0)
+        *mean = sum / count;
+    return result;
+}
+
 short pac_i8017HW_GetLibVersion(void)
 {
     return 0x0100;
@@ -165,51 +180,32 @@ short pac_i8017HW_SetLED(int slot, unsigned int led)
     return 0;
 }
 
-short pac_i8017HW_ReadAI(int slot, int ch, int gain, float *fValue)
-{
-    double value;
-    short result = read_input(slot, ch, gain, &value);
-    if (result == 0)
-        *fValue = (float)value;
-    return result;
-}
-
-short pac_i8017HW_ReadAIHex(int slot, int ch, int gain, short *iValue)
-{
-    double value;
-    short result = read_input(slot, ch, gain, &value);
-    if (result == 0)
-        *iValue = to_hex(value, gain);
-    return result;
-}
-
 short pac_i8017HW_ReadAI_AVG(int slot, int ch, int gain, unsigned short averageCnt, float *fValue)
 {
-    double value = 0, sum = 0;
-    short result = averageCnt == 0 ? BAD_ARGUMENT : 0;
-    unsigned short i;
-    for (i = 0; i < averageCnt && result == 0; i++) {
-        result = read_input(slot, ch, gain, &value);
-        sum += value;
-    }
+    double mean;
+    short result = average(slot, ch, gain, averageCnt, 0, &mean);
     if (result == 0)
-        *fValue = (float)(sum / averageCnt);
+        *fValue = (float)mean;
     return result;
 }
 
 short pac_i8017HW_ReadAIHex_AVG(int slot, int ch, int gain, unsigned short averageCnt, short *iValue)
 {
-    double value = 0;
-    long sum = 0;
-    short result = averageCnt == 0 ? BAD_ARGUMENT : 0;
-    unsigned short i;
-    for (i = 0; i < averageCnt && result == 0; i++) {
-        result = read_input(slot, ch, gain, &value);
-        sum += to_hex(value, gain);
-    }
+    double mean;
+    short result = average(slot, ch, gain, averageCnt, 1, &mean);
     if (result == 0)
-        *iValue = (short)lround((double)sum / averageCnt);
+        *iValue = (short)lround(mean);
     return result;
+}
+
+short pac_i8017HW_ReadAI(int slot, int ch, int gain, float *fValue)
+{
+    return pac_i8017HW_ReadAI_AVG(slot, ch, gain, 1, fValue);
+}
+
+short pac_i8017HW_ReadAIHex(int slot, int ch, int gain, short *iValue)
+{
+    return pac_i8017HW_ReadAIHex_AVG(slot, ch, gain, 1, iValue);
 }
 
 short pac_i8017HW_Get_D_Sub_Status(int iSlot, short *D_Sub_Status)
