@@ -57,8 +57,15 @@ namespace i8017HW_Basic_Info_Csharp.Pages
                 pac8017HW.FirmwareVersion(s17h, ref ver);
                 FW_ver_txt.Text = string.Format("{0:X4}", ver);
 
-                //range
-                Range_cbx.SelectedIndex = (int)0;
+                //range: at index 0 already no SelectionChanged comes, so gain and offset are read here
+                if (Range_cbx.SelectedIndex == 0)
+                {
+                    Range_cbx_SelectionChanged(Range_cbx, null);
+                }
+                else
+                {
+                    Range_cbx.SelectedIndex = (int)0;
+                }
 
                 //data format
                 Float_Format_chk.IsChecked = true;

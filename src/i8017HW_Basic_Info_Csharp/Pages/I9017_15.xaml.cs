@@ -62,8 +62,15 @@ namespace i8017HW_Basic_Info_Csharp.Pages
                 FW_ver_txt.Text =  String.Format("{0:X4}", ver);
 
                 // Changing the index raises Range_cbx_SelectionChanged, so gain and offset are
-                // shown for the first range.
-                Range_cbx.SelectedIndex = 0;
+                // shown for the first range; at index 0 already nothing is raised, so it is called.
+                if (Range_cbx.SelectedIndex == 0)
+                {
+                    Range_cbx_SelectionChanged(Range_cbx, null);
+                }
+                else
+                {
+                    Range_cbx.SelectedIndex = 0;
+                }
                 Float_Format_chk.IsChecked = true;
 
                 Status_txt.Text = "Init OK!!";
