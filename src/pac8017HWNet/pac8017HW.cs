@@ -11,7 +11,7 @@ namespace pac8017HWNet
         /// Private holder for the native entry points; every public wrapper below passes its
         /// arguments straight through and returns the library's short status code unchanged.
         /// </summary>
-        private class LANNOTRA
+        private class NativeMethods
         {
             /// <summary>
             /// The x64 build of the driver library, so the app must run as a 64-bit process for
@@ -73,12 +73,12 @@ namespace pac8017HWNet
         /// </summary>
         public static short LibVersion()
         {
-			return LANNOTRA.pac_i8017HW_GetLibVersion();
+			return NativeMethods.pac_i8017HW_GetLibVersion();
         }
 		
 		public static short FirmwareVersion(int slot, ref short firmware)
         {
-			return LANNOTRA.pac_i8017HW_GetFirmwareVersion(slot, ref firmware);
+			return NativeMethods.pac_i8017HW_GetFirmwareVersion(slot, ref firmware);
         }
 		
         public static string LibDate()
@@ -86,23 +86,23 @@ namespace pac8017HWNet
             // The native call writes the date into a caller-owned buffer with no length argument,
             // so this size must stay at least as large as whatever the library writes.
             byte[] b = new byte[32];
-            LANNOTRA.pac_i8017HW_GetLibDate(b);
+            NativeMethods.pac_i8017HW_GetLibDate(b);
             return AscArr2Str(b);
         }
 		
         public static short Init(int slot)
         {
-			return LANNOTRA.pac_i8017HW_Init(slot);
+			return NativeMethods.pac_i8017HW_Init(slot);
         }
 
         public static short ReadAI(int slot, int ch, int gain, ref float fValue)
         {
-			return LANNOTRA.pac_i8017HW_ReadAI(slot, ch, gain, ref fValue);
+			return NativeMethods.pac_i8017HW_ReadAI(slot, ch, gain, ref fValue);
         }
 		
         public static short ReadAIHex(int slot, int ch, int gain, ref short hex16Bit)
         {
-			return LANNOTRA.pac_i8017HW_ReadAIHex(slot, ch, gain, ref hex16Bit);
+			return NativeMethods.pac_i8017HW_ReadAIHex(slot, ch, gain, ref hex16Bit);
         }
         /// <summary>
         /// averageCnt is an unsigned 16-bit count, so at most 65535 samples can be requested per
@@ -110,42 +110,42 @@ namespace pac8017HWNet
         /// </summary>
         public static short ReadAI_AVG(int slot, int ch, int gain, UInt16 averageCnt, ref float fValue)
         {
-            return LANNOTRA.pac_i8017HW_ReadAI_AVG(slot, ch, gain, averageCnt, ref fValue);
+            return NativeMethods.pac_i8017HW_ReadAI_AVG(slot, ch, gain, averageCnt, ref fValue);
         }
 
         public static short ReadAIHex_AVG(int slot, int ch, int gain, UInt16 averageCnt, ref short hex16Bit)
         {
-            return LANNOTRA.pac_i8017HW_ReadAIHex_AVG(slot, ch, gain, averageCnt, ref hex16Bit);
+            return NativeMethods.pac_i8017HW_ReadAIHex_AVG(slot, ch, gain, averageCnt, ref hex16Bit);
         }
 
         public static short SingleEndJumper(int slot, ref short selJumper)
         {
-            return LANNOTRA.pac_i8017HW_GetSingleEndJumper(slot, ref selJumper);
+            return NativeMethods.pac_i8017HW_GetSingleEndJumper(slot, ref selJumper);
         }
 
         public static short Select_SingleEnd_Differential(int slot, short selection)
         {
-            return LANNOTRA.pac_i8017HW_Select_SingleEnd(slot, selection);
+            return NativeMethods.pac_i8017HW_Select_SingleEnd(slot, selection);
         }
 
         public static short GainOffset_Info(int slot, int gain, ref UInt16 gainValue, ref Int16 offsetValue)
         {
-            return LANNOTRA.pac_i8017HW_ReadGainOffset_Info(slot, gain, ref gainValue, ref offsetValue);
+            return NativeMethods.pac_i8017HW_ReadGainOffset_Info(slot, gain, ref gainValue, ref offsetValue);
         }
         public static short Ch_mAGainOffset(int slot, int ch, ref UInt16 gainValue, ref Int16 offsetValue)
         {
             // The native export takes the channel as a 16-bit value, so channel numbers above
             // 32767 wrap when narrowed here.
-            return LANNOTRA.pac_i8017HW_Read_mA_GainOffset(slot, (short)ch, ref gainValue, ref offsetValue);
+            return NativeMethods.pac_i8017HW_Read_mA_GainOffset(slot, (short)ch, ref gainValue, ref offsetValue);
         }
 
         public static short SetLED(int slot, UInt32 led)
         {
-            return LANNOTRA.pac_i8017HW_SetLED(slot, led);
+            return NativeMethods.pac_i8017HW_SetLED(slot, led);
         }
         public static short D_Sub_Status(int slot, ref Int16 status)
         {
-            return LANNOTRA.pac_i8017HW_Get_D_Sub_Status(slot, ref status);
+            return NativeMethods.pac_i8017HW_Get_D_Sub_Status(slot, ref status);
         }
         static private string AscArr2Str(byte[] b)
         {
