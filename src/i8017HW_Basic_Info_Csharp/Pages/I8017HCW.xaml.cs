@@ -22,16 +22,14 @@ namespace i8017HW_Basic_Info_Csharp.Pages {
         }
 
         private void slot_cbx_SelectionChanged(object sender, SelectionChangedEventArgs e) {
-            short b, result;
+            short b;
             ushort m = 0;
             short n = 0;
 
             // The combo index is used directly as the slot number passed to every library call;
             // before any selection s17hc stays -1.
             s17hc = (short)slot_cbx.SelectedIndex;
-            result = pac8017HW.Init(s17hc);
-
-            if (result == 0) {
+            if (pac8017HW.Init(s17hc) == 0) {
                 pac8017HW.SingleEndJumper(s17hc, ref jp);
                 // A jumper value of 0 means differential wiring with 8 channels; any other value
                 // means single-ended with 16.

@@ -64,7 +64,7 @@ namespace i8017HW_Basic_Info_Csharp.Pages
                 }
                 else
                 {
-                    Range_cbx.SelectedIndex = (int)0;
+                    Range_cbx.SelectedIndex = 0;
                 }
 
                 //data format
